@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class DonwloadSingleton : Singleton<DonwloadSingleton> {
 	bool _donwloaded;
+	public string configUrl = "https://config.example/TestConfig.json?raw=1";
 	public static DonwloadSingleton Instance
 	{
         get { return Singleton<DonwloadSingleton>.mInstance; }
@@ -16,7 +17,7 @@ public class DonwloadSingleton : Singleton<DonwloadSingleton> {
 
 	public void DownloadConfig() {
 		if(!_donwloaded) {
-		StartCoroutine(DownloadAppConfig("https://config.example/TestConfig.json?raw=1"));
+		StartCoroutine(DownloadAppConfig(configUrl));
 			_donwloaded = true;
 		}
 	}

@@ -27,7 +27,7 @@ namespace Velnotia.SimEngine
 		
 		Animator _animator;
 		
-		IMotor _motor;
+		AbstractMotor _motor;
 		
 		CharacterController _controller;
 		
@@ -62,6 +62,8 @@ namespace Velnotia.SimEngine
 			_animator = GetComponent<Animator>();
 			
 			_controller = GetComponent<CharacterController>();
+			
+			_motor = GetComponent<AbstractMotor>();
 			
 			_stats = GetComponent<AbstractStats>();
 			
@@ -148,28 +150,28 @@ namespace Velnotia.SimEngine
 				_currentState = State.Walking;
 				// Movement is applied only after the transition has finished blending.
 				if (!_animator.IsInTransition(0)){
-					_motor.walk();
+					_motor.Walk();
 				}
 			}
 			
 			if (stateInfo.IsName(State.WalkingBack.ToString())) {
 				_currentState = State.WalkingBack;
 				if (!_animator.IsInTransition(0)){
-					_motor.walkBack();
+					_motor.WalkBack();
 				}				
 			}
 			
 			if (stateInfo.IsName(State.Running.ToString())) {
 				_currentState = State.Running;
 				if (!_animator.IsInTransition(0)){
-					_motor.run();
+					_motor.Run();
 				}				
 			}
 
 			if (stateInfo.IsName(State.Jumping.ToString())) {
 				_currentState = State.Jumping;
 				if (!_animator.IsInTransition(0)){
-					_motor.run();
+					_motor.Run();
 				}
 			}
 			
@@ -226,7 +228,7 @@ namespace Velnotia.SimEngine
 		
 		public void turn ( float axisInput ){
 			
-			_motor.turn( axisInput );
+			_motor.Turn( axisInput );
 			
 		}
 		

@@ -4,7 +4,7 @@ namespace Velnotia.SimEngine {
 	/// <summary>
 	/// Adds the radius used to look for the nearest animal.
 	/// </summary>
-	public class PlayerStats : SimpleStats {
+	public class PlayerStats : Stats {
 		[SerializeField]
 		private float _senseDistance;
 
