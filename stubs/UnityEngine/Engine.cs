@@ -169,21 +169,24 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Stands in for the animator controller assets too: the state is named after the last bool set true
-	/// or trigger set, less its "Is" or "Start" prefix. A bool enters its state only when it is not the
-	/// current one, a trigger always re-enters. Every clip lasts one second.
+	/// or trigger set, less its "Is" or "Start" prefix. As in Unity, the state changes when the animator
+	/// updates, after the scripts' Update: a bool enters its state only when it is not the current one,
+	/// a trigger always re-enters. Every clip lasts one second.
 	/// </summary>
 	public class Animator : Behaviour
 	{
-		string _state = "";
+		string _state = "Idle", _pending;
+		bool _pendingTrigger;
 		float _enteredAt;
 		Dictionary<string, float> _floats = new Dictionary<string, float>();
 
 		public void SetBool(string name, bool value)
 		{
-			if (value && stateName(name) != _state) enter(name);
+			if (value) { _pending = name; _pendingTrigger = false; }
+			else if (_pending == name) _pending = null;
 		}
 
-		public void SetTrigger(string name) { enter(name); }
+		public void SetTrigger(string name) { _pending = name; _pendingTrigger = true; }
 		public void SetFloat(string name, float value) { _floats[name] = value; }
 		public bool IsInTransition(int layerIndex) { return false; }
 
@@ -192,23 +195,23 @@ namespace UnityEngine
 			return new AnimatorStateInfo { name = _state, normalizedTime = Time.time - _enteredAt };
 		}
 
-		void enter(string parameter)
+		internal void update()
 		{
-			_state = stateName(parameter);
-			_enteredAt = Time.time;
-		}
-
-		static string stateName(string parameter)
-		{
-			if (parameter.StartsWith("Start")) return parameter.Substring(5);
-			if (parameter.StartsWith("Is")) return parameter.Substring(2);
-			return parameter;
+			if (_pending == null) return;
+			string state = _pending.StartsWith("Start") ? _pending.Substring(5) : _pending.StartsWith("Is") ? _pending.Substring(2) : _pending;
+			if (_pendingTrigger || state != _state)
+			{
+				_state = state;
+				_enteredAt = Time.time;
+			}
+			_pending = null;
 		}
 	}
 
 	public struct AnimatorStateInfo
 	{
-		internal string name;
+		/// <summary>The state's name, for the host's status.</summary>
+		public string name;
 		public float normalizedTime;
 		public bool IsName(string stateName) { return name == stateName; }
 	}

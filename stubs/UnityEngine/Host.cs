@@ -41,7 +41,7 @@ namespace UnityEngine
 			return g;
 		}
 
-		/// <summary>Runs one frame: Start, Update, coroutines, LateUpdate, destroys, then a requested level load.</summary>
+		/// <summary>Runs one frame: Start, Update, coroutines, animators, LateUpdate, destroys, then a requested level load.</summary>
 		public static void Step(float deltaTime)
 		{
 			_frame++;
@@ -62,6 +62,7 @@ namespace UnityEngine
 				if (!co.owner.gameObject.inScene || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) _coroutines.Remove(co);
 				else if (co.frame < _frame && (!(co.waitingFor is WaitForSeconds) || Time.time >= co.resumeAt)) advance(co);
 			}
+			foreach (Animator a in Find<Animator>()) if (a.enabled) a.update();
 			foreach (MonoBehaviour b in live) if (running(b)) Send(b, "LateUpdate");
 			flushDestroyed();
 			Input.endFrame();
@@ -260,7 +261,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
 				{
 					bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false);
-					if (!serialized || f.IsNotSerialized || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Events.UnityEvent)) continue;
+					if (!serialized || typeof(Delegate).IsAssignableFrom(f.FieldType) || f.FieldType == typeof(Events.UnityEvent)) continue;
 					f.SetValue(to, mapValue(f.GetValue(from), map));
 				}
 			}
