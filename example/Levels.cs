@@ -46,7 +46,7 @@ public static class Levels
 		AnimalBehaviorTest player = Animal1("Player", new Vector3(0f, 0f, 0f), 25, 100, 2f, 6f, 3f, 10f, 3f, 45f);
 		AnimalAi rabbit = Animal1("Rabbit", new Vector3(-10f, 0f, 5f), 0, 30, 1.5f, 7f, 3f, 8f, 1f, 45f).gameObject.AddComponent<AnimalAi>();
 		rabbit.isScared = true;
-		Animal1("Lion", new Vector3(0f, 0f, 25f), 15, 100, 2f, 5f, 3f, 15f, 2.5f, 60f).gameObject.AddComponent<AnimalAi>();
+		Animal1("Lion", new Vector3(0f, 0f, 25f), 10, 100, 2f, 5f, 3f, 15f, 2.5f, 60f).gameObject.AddComponent<AnimalAi>();
 
 		SmoothFollow follow = Root("Camera").AddComponent<SmoothFollow>();
 		MapCanvasController map = MiniMap();
