@@ -222,35 +222,22 @@ namespace UnityEngine
 			map[source] = copy;
 			foreach (Component c in source.components)
 			{
-				Component cc;
-				if (c is Transform)
+				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Transform t = c as Transform;
+				if (t != null)
 				{
-					cc = (Component)Activator.CreateInstance(c.GetType(), true);
-					copy.components[0] = cc;
-					Transform t = (Transform)c, ct = (Transform)cc;
+					Transform ct = (Transform)cc;
+					copy.components[0] = ct;
 					ct.localPosition = t.localPosition;
 					ct.localRotation = t.localRotation;
 					ct.localScale = t.localScale;
 				}
-				else
-				{
-					cc = (Component)Activator.CreateInstance(c.GetType(), true);
-					copy.components.Add(cc);
-				}
+				else copy.components.Add(cc);
 				cc.gameObject = copy;
 				map[c] = cc;
 			}
-			foreach (Transform child in source.transform)
-			{
-				GameObject childCopy = cloneTree(child.gameObject, map);
-				Vector3 local = childCopy.transform.localPosition;
-				Quaternion localRot = childCopy.transform.localRotation;
-				Vector3 localScale = childCopy.transform.localScale;
-				childCopy.transform.SetParent(copy.transform, false);
-				childCopy.transform.localPosition = local;
-				childCopy.transform.localRotation = localRot;
-				childCopy.transform.localScale = localScale;
-			}
+			// Without worldPositionStays the child keeps its local position, rotation and scale.
+			foreach (Transform child in source.transform) cloneTree(child.gameObject, map).transform.SetParent(copy.transform, false);
 			return copy;
 		}
 
