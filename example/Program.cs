@@ -34,8 +34,8 @@ public static class Program
 					break;
 				case "axis": Input.SetAxis(w[1], float.Parse(w[2])); break;
 				case "stick": CnInputManager.SetAxis(w[1], float.Parse(w[2])); break;
-				case "key": Input.Press(w[1]); break;
-				case "release": Input.Release(w[1]); break;
+				case "key": Input.Press(string.Join(" ", w, 1, w.Length - 1)); break;
+				case "release": Input.Release(string.Join(" ", w, 1, w.Length - 1)); break;
 				case "click": Click(w[1]); break;
 			}
 		}
