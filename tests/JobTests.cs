@@ -22,6 +22,12 @@ public class JobTests : World
 		Assert.Equal(AdsOn, PlayerPrefs.GetString("ServerConfig"));
 		Click("TestConfig");
 		Assert.Contains("AdsAreOn? True", Log);
+		Click("Back");
+		Wait(Frame);
+		Click("Menu");
+		Wait(0.1f);
+		Assert.Equal(1, Log.Split("File donwloaded").Length - 1);
+		Assert.Single(Host.Find<DonwloadSingleton>());
 	}
 
 	[Fact]
@@ -163,6 +169,10 @@ public class JobTests : World
 		Wait(1.5f);
 		Assert.Equal("Running", State(player));
 		Assert.Equal("Running", State(tiger));
+		Input.Press("joystick 1 button 1");
+		Wait(Frame);
+		Assert.Equal("Jumping", State(player));
+		Input.Release("joystick 1 button 1");
 		Input.SetAxis("Vertical", 0f);
 		Input.Press("space");
 		Wait(5.5f);
@@ -240,15 +250,15 @@ public class JobTests : World
 		Input.SetAxis("Horizontal", 1f);
 		Wait(10 * Frame);
 		Transform player = Find<Transform>("Player");
-		MapMarker lion = Find<MapMarker>("Lion");
-		Vector3 local = lion.MarkerImage.transform.localPosition, d = lion.transform.position - player.position;
-		Assert.Equal("Markers", lion.MarkerImage.transform.parent.name);
+		MapMarker rabbit = Find<MapMarker>("Rabbit");
+		Vector3 local = rabbit.MarkerImage.transform.localPosition, d = rabbit.transform.position - player.position;
+		Assert.Equal("Markers", rabbit.MarkerImage.transform.parent.name);
 		Assert.Equal(d.x * 1.5f, local.x, 0.01f);
 		Assert.Equal(d.z * 1.5f, local.y, 0.01f);
 		Assert.Equal(330f, Find<Transform>("Arrow").eulerAngles.z, 0.1f);
-		lion.transform.position = new Vector3(0f, 0f, 90f);
+		rabbit.transform.position = new Vector3(0f, 0f, 90f);
 		Wait(Frame);
-		Assert.Equal(75f, lion.MarkerImage.transform.localPosition.magnitude, 0.01f);
+		Assert.Equal(75f, rabbit.MarkerImage.transform.localPosition.magnitude, 0.01f);
 	}
 
 	[Fact]

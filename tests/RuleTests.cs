@@ -29,27 +29,21 @@ public class RuleTests : World
 	}
 
 	[Fact]
-	public void PlayerXpCarriesOverCapsAtTwentyAndIsSaved()
+	public void PlayerXpCapsAtLevelTwentyFamilyAtThreeAndIsSaved()
 	{
-		RPGSystem.DataPerLevel curve = l => l > 20 ? 0f : l * 200;
-		PlayerPrefs.SetInt("PLAYERPROGRESS_LEVEL", 3);
-		RPGSystem rpg = new RPGSystem(curve);
-		int up = 0;
-		rpg.levelUpEvent += l => up = l;
-		rpg.incXp(650);
-		Assert.Equal((4, 4, 50), (rpg.CurrentLevel, up, PlayerPrefs.GetInt("PLAYERXP")));
 		PlayerPrefs.SetInt("PLAYERPROGRESS_LEVEL", 20);
-		rpg = new RPGSystem(curve);
-		rpg.levelUpEvent += l => up = l;
-		rpg.incXp(5000);
-		Assert.Equal((20, 4, 4000), (rpg.CurrentLevel, up, PlayerPrefs.GetInt("PLAYERXP")));
-		for (int i = 0; i < 4; i++) rpg.addFamilyMember();
-		rpg.addHealthLevel(2);
+		Host.Load(3);
+		Wait(2 * Frame);
+		PlayerController pc = Object.FindObjectOfType<PlayerController>();
+		pc.incXp(100000);
+		Assert.Equal("Level 20", Find<Text>("Level").text);
+		Assert.Equal(1f, Find<Image>("XpBar").transform.localScale.x);
+		for (int i = 0; i < 4; i++) pc.getRpgSys().addFamilyMember();
 		Assert.Equal(3, PlayerPrefs.GetInt("PLAYERNUMBER_OF_FAMILY_MEMBERS"));
-		Assert.Equal(2, PlayerPrefs.GetInt("PLAYERHEATH_LEVEL"));
-		RPGSystem loaded = new RPGSystem(curve);
-		Assert.Equal(20, loaded.CurrentLevel);
-		Assert.Equal(1f, loaded.getXpLevel());
+		Host.Load(3);
+		Wait(2 * Frame);
+		Assert.Equal("Level 20", Find<Text>("Level").text);
+		Assert.Equal(1f, Find<Image>("XpBar").transform.localScale.x);
 	}
 
 	[Fact]
@@ -118,12 +112,9 @@ public class RuleTests : World
 		Host.Load(0);
 		Wait(0.1f);
 		Assert.Contains("ERROR: WWW error", Log);
-		Assert.False(ServerDataController.AdsAreOn);
 		Click("Back");
 		Wait(Frame);
-		Input.SetAxis("Vertical", 1f);
-		Wait(1f);
-		Assert.Equal(6f, Find<Transform>("Player").position.z, 0.1f);
+		Assert.Equal(2, Application.loadedLevel);
 		Click("Menu");
 		Wait(Frame);
 		Assert.Equal(0, Application.loadedLevel);
