@@ -26,6 +26,7 @@ public static class Program
 			string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (w.Length < 2) continue;
 			Console.WriteLine("> " + line.Trim());
+			string rest = string.Join(" ", w, 1, w.Length - 1);
 			switch (w[0])
 			{
 				case "wait":
@@ -34,8 +35,8 @@ public static class Program
 					break;
 				case "axis": Input.SetAxis(w[1], float.Parse(w[2])); break;
 				case "stick": CnInputManager.SetAxis(w[1], float.Parse(w[2])); break;
-				case "key": Input.Press(string.Join(" ", w, 1, w.Length - 1)); break;
-				case "release": Input.Release(string.Join(" ", w, 1, w.Length - 1)); break;
+				case "key": Input.Press(rest); break;
+				case "release": Input.Release(rest); break;
 				case "click": Click(w[1]); break;
 			}
 		}

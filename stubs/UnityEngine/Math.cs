@@ -79,7 +79,6 @@ namespace UnityEngine
 			return Axis(Vector3.up, y) * Axis(new Vector3(1, 0, 0), x) * Axis(Vector3.forward, z);
 		}
 
-
 		public Vector3 eulerAngles
 		{
 			get
