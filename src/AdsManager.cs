@@ -10,7 +10,8 @@ public class AdsManager
 	static bool isInited;
 	
 	/// <summary>
-	/// Safe to call repeatedly. Only the first call creates the ad and subscribes its handlers.
+	/// Safe to call repeatedly. Only the first call, or the first after destroy, creates the ad
+	/// and subscribes its handlers.
 	/// </summary>
 	static public void init () {
 		if(!isInited){
@@ -53,6 +54,7 @@ public class AdsManager
 		interstitial.AdClosed -= AdClosedEvent;
 		interstitial.AdLoaded -= AdLoadedEvent;
 		interstitial.Destroy();
+		isInited = false;
 	}
 	
 	public static void fetch(){		

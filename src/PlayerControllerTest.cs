@@ -155,14 +155,17 @@ public class PlayerControllerTest : MonoBehaviour
 		Collider[] objects = Physics.OverlapSphere(target.transform.position, radius);
         Collider myCollider = target.GetComponent<Collider>();
 		Collider nearest = null;
-		// Skips its own collider and non-animals. Dead animals disable their collider and
-		// OverlapSphere ignores disabled colliders, so corpses are never chosen.
+		// Skips its own collider, non-animals and animals outside the bite's angle. Dead animals
+		// disable their collider and OverlapSphere ignores disabled colliders, so corpses are never
+		// chosen.
 		foreach(Collider col in objects) {
 			if (col == myCollider)
 				continue;
             
             AnimalBehaviorTest test = col.GetComponent<AnimalBehaviorTest>();
             if (!test)
+                continue;
+            if (!GetCombatData(target.gameObject, col.gameObject, radius, _stats.hitAngle).CanAttack)
                 continue;
 			
 			if (!nearest)

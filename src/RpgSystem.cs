@@ -71,7 +71,7 @@ public class RpgSystem : MonoBehaviour
     }
 
     /// <summary>
-    /// number of free points
+    /// number of free points; each level up grants one
     /// </summary>
     public int FreePts
     {
@@ -135,6 +135,7 @@ public class RpgSystem : MonoBehaviour
         if (CurrentLevel < MaxLevel)
         {
             CurrentLevel++;
+            FreePts++;
             // Excess XP carries into the next level.
             CurrentXp -= MaxXp;
             MaxXp = XpForCurrentLevel();

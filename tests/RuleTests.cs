@@ -54,11 +54,10 @@ public class RuleTests : World
 		rpg.levelUp += l => ups++;
 		rpg.IncXp(100);
 		Assert.Equal((1, 100), (rpg.CurrentLevel, rpg.CurrentXp));
-		rpg.IncXp(2000);
-		Assert.Equal((3, 300, 2), (rpg.CurrentLevel, rpg.CurrentXp, ups));
 		rpg.IncHealthPts();
 		Assert.Equal(0, rpg.HealthPts);
-		PlayerPrefs.SetInt("velnotia_rpgsys_freeptsforobj_" + rpg.GetComponent<ObjectId>().Id, 2);
+		rpg.IncXp(2000);
+		Assert.Equal((3, 300, 2, 2), (rpg.CurrentLevel, rpg.CurrentXp, ups, rpg.FreePts));
 		rpg.IncAttackPts();
 		rpg.IncSpeedPts();
 		rpg.IncHealthPts();

@@ -159,7 +159,10 @@ namespace Velnotia.SimEngine {
 		}
 
 		public float getXpLevel () {
-			// A maxXP of 0 yields infinity or NaN.
+			// A maxXP of 0 (a fresh save at level 0) shows no progress.
+			if (maxXP == 0) {
+				return 0f;
+			}
 			return (float)currentXp / (float)maxXP;
 		}
 
