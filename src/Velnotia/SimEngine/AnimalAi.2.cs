@@ -6,8 +6,7 @@ namespace Velnotia.SimEngine
 {
     /// <summary>
     /// Drives a computer animal: wander (alternating idle and walking), flee or chase the player,
-    /// then bite. _target is this animal's own AnimalBehaviorTest, not the player; the player is
-    /// always read from PlayerControllerTest.playerObject.
+    /// then bite. The player is always read from PlayerControllerTest.playerObject.
     /// </summary>
     [RequireComponent(typeof(AnimalBehaviorTest))]
     public class AnimalAi : MonoBehaviour
@@ -30,7 +29,7 @@ namespace Velnotia.SimEngine
         public float runAwayTime = 5.0f;
         public float chaseTime = 5.0f;
 
-        AnimalBehaviorTest _target = null;
+        AnimalBehaviorTest _behavior = null;
         float _timeLeft = 0.0f;
         AnimalMotor _motor = null;
         Stats _stats;
@@ -42,7 +41,7 @@ namespace Velnotia.SimEngine
 
         void Awake()
         {
-            _target = GetComponent<AnimalBehaviorTest>();
+            _behavior = GetComponent<AnimalBehaviorTest>();
             // Integer Random.Range excludes the maximum, so the first wander phase lasts 3 or 4
             // seconds.
             _timeLeft = UnityEngine.Random.Range(3, 5);
@@ -51,8 +50,8 @@ namespace Velnotia.SimEngine
             _animator = GetComponent<Animator>();
 
             // OnAttackEnded is the only way out of STATE_ATTACKING.
-            _target.OnAttackEnded += OnAttackEnded;
-            _target.GetComponent<LiveSystem>().onDied += OnDied;
+            _behavior.OnAttackEnded += OnAttackEnded;
+            _behavior.GetComponent<LiveSystem>().onDied += OnDied;
         }
 
         void OnDied()
@@ -139,12 +138,12 @@ namespace Velnotia.SimEngine
             {
                 case WanderState.STATE_IDLE:
                     {
-                        _target.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_IDLE);
+                        _behavior.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_IDLE);
                     }
                     break;
                 case WanderState.STATE_WALKING:
                     {
-                        _target.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_WALKING);
+                        _behavior.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_WALKING);
                         _motor.Walk();
                     }
                     break;
@@ -187,7 +186,7 @@ namespace Velnotia.SimEngine
 
             // Dead animals keep the animator running so the death animation plays, but skip the
             // AI.
-            if (!_target.IsAlive)
+            if (!_behavior.IsAlive)
             {
                 if (!_animator.enabled)
                     _animator.enabled = true;
@@ -215,7 +214,7 @@ namespace Velnotia.SimEngine
                         if (PlayerInRange())
                             _timeLeft = runAwayTime;
 
-                        _target.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_RUNNING);
+                        _behavior.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_RUNNING);
                         _motor.Run();
                         if (_timeLeft == 0.0f)
                             _aiState = AiState.STATE_WANDERING;
@@ -227,7 +226,7 @@ namespace Velnotia.SimEngine
                             _timeLeft = chaseTime;
 
                         transform.LookAt(PlayerControllerTest.playerObject.transform);
-                        _target.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_RUNNING);
+                        _behavior.EnableState(AnimalBehaviorTest.AnimalState.ANIMAL_RUNNING);
                         _motor.Run();
 
                         // Attack range is checked before the timeout, so a caught player is bitten
@@ -248,7 +247,7 @@ namespace Velnotia.SimEngine
                     {
                         // Called every frame while attacking; Attack ignores calls until the
                         // current bite has ended.
-                        _target.Attack();
+                        _behavior.Attack();
                     }
                     break;
             }
