@@ -25,7 +25,7 @@ namespace Velnotia.SimEngine {
 		/// XP needed to finish a level: level 3 needs 600. Past level 20 it returns 0, which
 		/// RPGSystem treats as the level cap.
 		/// </summary>
-		private static RPGSystem.DataPerLevel bk = (lvl) => {
+		private static RPGSystem.DataPerLevel xpPerLevel = (lvl) => {
 			if(lvl > 20) {
 				return 0f;
 			}
@@ -51,7 +51,7 @@ namespace Velnotia.SimEngine {
 		    _ls = GetComponent<LiveSystem>();
 		    _ls.onDied += onDie;
 
-		    _rpgSys = new RPGSystem(bk);
+		    _rpgSys = new RPGSystem(xpPerLevel);
 			_dataHandler = new DataHandler();
 
 			_rpgSys.levelUpEvent += levelUp;

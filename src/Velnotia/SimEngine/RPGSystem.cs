@@ -68,7 +68,7 @@ namespace Velnotia.SimEngine {
 			jumpDistance = dataHandler.getPlayerJumpDistance();
 
 			// maxXP is the XP needed to finish the current level. On a fresh save, level 0 gives
-			// bk(0) = 0.
+			// PlayerController.xpPerLevel(0) = 0.
 			maxXP = xpPerLevelFunc(progressLevel);		
 		}
 
