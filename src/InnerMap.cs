@@ -28,18 +28,18 @@ public class InnerMap : MonoBehaviour
 	/// </summary>
 	public float getMapRadius()
 	{
-		Vector3[] worldCorner = new Vector3[4];
-		InnerMapRect.GetLocalCorners(worldCorner);		
+		Vector3[] localCorners = new Vector3[4];
+		InnerMapRect.GetLocalCorners(localCorners);		
 		
 		float rad;
 		
-		if (Mathf.Abs(worldCorner[0].x) < Mathf.Abs(worldCorner[0].y))
+		if (Mathf.Abs(localCorners[0].x) < Mathf.Abs(localCorners[0].y))
 		{			
-			rad = Mathf.Abs(worldCorner[0].x);
+			rad = Mathf.Abs(localCorners[0].x);
 		}
 		else
 		{
-			rad = Mathf.Abs(worldCorner[0].y);			
+			rad = Mathf.Abs(localCorners[0].y);			
 		}
 		
 		return rad;

@@ -21,16 +21,15 @@ public class RandomSpawner : MonoBehaviour {
         Vector3 worldSize = terrain.terrainData.size;
 
         for(int i=0;i<itemCount;i++) {
-            int aux = Random.Range(0, spawnPrefabs.Length);
+            int prefabIndex = Random.Range(0, spawnPrefabs.Length);
 
             // Positions are from 0 to the terrain size, so this assumes the terrain sits at the
             // world origin.
             float randomX = Random.Range (0f, worldSize.x);
-            // Despite the name, this value is used as the world Z coordinate.
-            float randomY = Random.Range (0f, worldSize.z);
+            float randomZ = Random.Range (0f, worldSize.z);
             
 
-            GameObject spawned = Instantiate(spawnPrefabs[aux], new Vector3(randomX, spawnHeight, randomY), Quaternion.identity) as GameObject;
+            GameObject spawned = Instantiate(spawnPrefabs[prefabIndex], new Vector3(randomX, spawnHeight, randomZ), Quaternion.identity) as GameObject;
             _spawnedObjects.Add(spawned);
         }
 

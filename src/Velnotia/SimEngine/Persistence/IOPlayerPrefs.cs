@@ -25,8 +25,8 @@ namespace Velnotia.SimEngine.Persistence {
 		/// <summary>
 		/// Any stored value other than 1 counts as false.
 		/// </summary>
-		public bool GetBool(string val) {
-			return PlayerPrefs.GetInt(val) == 1;
+		public bool GetBool(string key) {
+			return PlayerPrefs.GetInt(key) == 1;
 		}
 
 		public void SetBool(string key, bool val) {
