@@ -265,26 +265,26 @@ public class PlayerControllerTest : MonoBehaviour
 	
 	float getVerticalAxis() 
 	{
-		float r = CnControls.CnInputManager.GetAxis ("Vertical");
-        float r2 = Input.GetAxis("Vertical");
+		float cnVertical = CnControls.CnInputManager.GetAxis ("Vertical");
+        float unityVertical = Input.GetAxis("Vertical");
 
 		// The on-screen joystick wins whenever it reports input; otherwise keyboard or gamepad
 		// axes apply.
-		if (r != 0.0f)
-			return r;
+		if (cnVertical != 0.0f)
+			return cnVertical;
 
-        return r2;
+        return unityVertical;
 	}
 	
 	float getHorizontalAxis() 
 	{ 
-		float r = CnControls.CnInputManager.GetAxis ("Horizontal");
-		float r2 = Input.GetAxis ("Horizontal");
+		float cnHorizontal = CnControls.CnInputManager.GetAxis ("Horizontal");
+		float unityHorizontal = Input.GetAxis ("Horizontal");
 		
-		if (r != 0.0f)
-			return r;
+		if (cnHorizontal != 0.0f)
+			return cnHorizontal;
 
-        return r2;
+        return unityHorizontal;
 	}
 	
 	bool hitBtn() 
