@@ -73,7 +73,7 @@ namespace Velnotia.SimEngine
 		/// Fraction from 0 to 1, for example 30 of 120 gives 0.25.
 		/// </summary>
 		public float getHealthLevel() {
-			return (float)CurrentHealth / (float)MaxHealth;
+			return (float)CurrentHealth / MaxHealth;
 		}
 
 		/// <summary>

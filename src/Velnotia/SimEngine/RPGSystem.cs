@@ -163,7 +163,7 @@ namespace Velnotia.SimEngine {
 			if (maxXP == 0) {
 				return 0f;
 			}
-			return (float)currentXp / (float)maxXP;
+			return currentXp / maxXP;
 		}
 
 		/// <summary>
