@@ -53,7 +53,8 @@ namespace Velnotia.SimEngine
 				return;
 			}
 			
-			// At 5 units it runs toward the player, at 2 it attacks, and beyond 10 it idles.
+			// Within _awareDistance it runs toward the player, within _hitDistance it attacks, and beyond
+			// _awareDistance it idles.
 			if ( _pc.IsAlive && dist <= _awareDistance ){
 			
 				if (dist < _hitDistance ) {
